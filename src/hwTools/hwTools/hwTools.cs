@@ -86,10 +86,10 @@ namespace hwTools
                 int n = mySerialPort.BytesToRead;  //获取数据的长度
                 if (n > 0)
                 {
-                    byte[] bytss = new byte[n];      //创建字节数组，大小为数据的长度 
-                    mySerialPort.Read(bytss, 0, n);
+                    byte[] bytes = new byte[n];      //创建字节数组，大小为数据的长度 
+                    mySerialPort.Read(bytes, 0, n);
 
-                    receiveData = SerialPortHelper.ToHexString(bytss);                    //将接收到的字节转换为字符串
+                    receiveData = SerialPortHelper.ToHexString(bytes);                    //将接收到的字节转换为字符串
                     break;
                 }
                 else
